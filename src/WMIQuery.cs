@@ -10,7 +10,7 @@ namespace Win32_Processor_Query
         {
             // Obtain the name of the command used to call this program
             string strProgName = System.Environment.GetCommandLineArgs().GetValue(0).ToString();
-            string[] arrProgPath = strProgName.Split('\\');
+            string[] arrProgPath = strProgName.Split('\\', '/');
             strProgName = arrProgPath[arrProgPath.GetUpperBound(0)];
             // Keeps the file name without its extension, e.g. C:\Tools\OSBits.exe gives OSBits.
             strProgName = strProgName.Substring(0, strProgName.IndexOf('.'));
