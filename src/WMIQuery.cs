@@ -12,8 +12,9 @@ namespace Win32_Processor_Query
             string strProgName = System.Environment.GetCommandLineArgs().GetValue(0).ToString();
             string[] arrProgPath = strProgName.Split('\\', '/');
             strProgName = arrProgPath[arrProgPath.GetUpperBound(0)];
-            // Keeps the file name without its extension, e.g. C:\Tools\OSBits.exe gives OSBits.
-            strProgName = strProgName.Substring(0, strProgName.IndexOf('.'));
+            // Keeps the file name without its extension, e.g. C:\Tools\OSBits.exe gives OSBits;
+            // a name typed without an extension stays whole.
+            strProgName = strProgName.Split('.')[0];
 
             // Display help if called with command line switch
             if (args.Length > 1 || (args.Length == 1 && args[0] == "/?"))
