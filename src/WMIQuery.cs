@@ -9,7 +9,7 @@ namespace Win32_Processor_Query
         public static int Main(string[] args)
         {
             // Obtain the name of the command used to call this program
-            string strProgName = System.Environment.GetCommandLineArgs().GetValue(0).ToString();
+            string strProgName = Environment.GetCommandLineArgs()[0];
             string[] arrProgPath = strProgName.Split('\\', '/');
             strProgName = arrProgPath[arrProgPath.GetUpperBound(0)];
             // Keeps the file name without its extension, e.g. C:\Tools\OSBits.exe gives OSBits;
